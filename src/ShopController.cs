@@ -69,7 +69,20 @@ public class ShopController : MonoBehaviour {
 		AdMobAndroid.destroyBanner();
 	}
 	void OnClickbuy(){
-
+		switch (checkShop) {
+		case 1:
+			double_money = double_money + 1;
+			PlayerPrefs.SetInt("double_money",double_money);
+			break;
+		case 2:
+			skill_lightning = skill_lightning + 1;
+			PlayerPrefs.SetInt("skil_lightning",skill_lightning);
+			break;
+		case 3:
+			skill_ice = skill_ice + 1;
+			PlayerPrefs.SetInt("skill_ice",skill_ice);
+			break;
+		}
 	}
 	void OnClickmoney(){
 		checkShop = 1;
