@@ -109,7 +109,7 @@ public class LevelMapController : MonoBehaviour {
 	void Update () {
 		setGold ();
 
-		if(PlayerPrefs.GetInt("key_sound")==0){
+		if(PlayerPrefs.GetInt("key_music")==0){
 			music_menu.mute = true;
 		}else{
 			music_menu.mute = false;

@@ -57,7 +57,7 @@ public class MainMenuController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(PlayerPrefs.GetInt("key_sound")==0){
+		if(PlayerPrefs.GetInt("key_music")==0){
 			music_menu.mute = true;
 		}else{
 			music_menu.mute = false;

@@ -34,7 +34,8 @@ public class GameTests {
 		Assert.True (Get ("music_menu").GetComponent<AudioSource> ().mute);
 		Play ("buttonsound", "buttonSetting");
 		Assert.Equal (1, PlayerPrefs.GetInt ("key_sound"));
-		Assert.False (Get ("camsound").activeSelf || Get ("music_menu").GetComponent<AudioSource> ().mute || Get ("system").activeSelf);
+		Assert.False (Get ("camsound").activeSelf || Get ("system").activeSelf);
+		Assert.True (Get ("music_menu").GetComponent<AudioSource> ().mute);
 	}
 
 	[Theory]
@@ -112,7 +113,9 @@ public class GameTests {
 	[Fact]
 	public void PausePanelSoundMusicAndRegame () {
 		Host.Load ("help");
-		Play ("money", "pause", "sound", "music");
+		Play ("money", "pause", "sound");
+		Assert.True (Get ("music_menu").GetComponent<AudioSource> ().mute);
+		Play ("music");
 		Assert.Equal (2, PlayerPrefs.GetInt ("key_sound") + PlayerPrefs.GetInt ("key_music"));
 		Assert.False (Get ("camsound").activeSelf || Get ("cammusic").activeSelf || Get ("music_menu").GetComponent<AudioSource> ().mute);
 		Play ("regame");
