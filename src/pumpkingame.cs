@@ -45,7 +45,7 @@ public class pumpkingame : MonoBehaviour {
 			}
 		} else if (other.gameObject.tag == "EnemyBoss") {
 			StaticArray.gameover =true;
-			healthpumpkin = healthpumpkin - healthpumpkin;
+			healthpumpkin = 0;
 			textMesh.text = healthpumpkin.ToString () + "/10";
 			textMesh.Commit ();
 			systemgameover.SetActive(true);
