@@ -112,9 +112,9 @@ public class tower : MonoBehaviour {
 			case 1:
 				if(current_time >spawnRate){
 					
-					GameObject x = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
-					x.rigidbody2D.AddForce(dir*speedbullet);
-					x.GetComponent<projectile>().damage = arrayDame[level-1];
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					bullet.rigidbody2D.AddForce(dir*speedbullet);
+					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
 					current_time = 0;
 				}
@@ -122,9 +122,9 @@ public class tower : MonoBehaviour {
 			case 2:
 				if(current_time >0.5){
 					
-					GameObject x = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
-					x.rigidbody2D.AddForce(dir*speedbullet);
-					x.GetComponent<projectile>().damage = arrayDame[level-1];
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					bullet.rigidbody2D.AddForce(dir*speedbullet);
+					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
 					current_time = 0;
 				}
@@ -132,9 +132,9 @@ public class tower : MonoBehaviour {
 			case 3:
 				if(current_time > spawnRate1){
 
-				GameObject x = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
-				x.rigidbody2D.AddForce(dir*speedbullet);
-					x.GetComponent<projectile>().damage = arrayDame[level-1];
+				GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+				bullet.rigidbody2D.AddForce(dir*speedbullet);
+					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
 				current_time = 0;
 				}
@@ -142,9 +142,9 @@ public class tower : MonoBehaviour {
 			case 4:
 				if(current_time >4){
 					
-					GameObject x = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
-					x.rigidbody2D.AddForce(dir*speedbullet);
-					x.GetComponent<projectile>().damage = arrayDame[level-1];
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					bullet.rigidbody2D.AddForce(dir*speedbullet);
+					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
 					current_time = 0;
 				}
@@ -152,9 +152,9 @@ public class tower : MonoBehaviour {
 			case 5:
 				if(current_time >2.5){
 					
-					GameObject x = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
-					x.rigidbody2D.AddForce(dir*speedbullet);
-					x.GetComponent<projectile>().damage = arrayDame[level-1];
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					bullet.rigidbody2D.AddForce(dir*speedbullet);
+					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
 					current_time = 0;
 				}
