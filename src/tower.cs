@@ -112,7 +112,7 @@ public class tower : MonoBehaviour {
 			case 1:
 				if(current_time >spawnRate){
 					
-					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").position,transform.rotation);
 					bullet.rigidbody2D.AddForce(dir*speedbullet);
 					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
@@ -122,7 +122,7 @@ public class tower : MonoBehaviour {
 			case 2:
 				if(current_time >0.5){
 					
-					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").position,transform.rotation);
 					bullet.rigidbody2D.AddForce(dir*speedbullet);
 					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
@@ -132,7 +132,7 @@ public class tower : MonoBehaviour {
 			case 3:
 				if(current_time > spawnRate1){
 
-				GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+				GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").position,transform.rotation);
 				bullet.rigidbody2D.AddForce(dir*speedbullet);
 					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
@@ -142,7 +142,7 @@ public class tower : MonoBehaviour {
 			case 4:
 				if(current_time >4){
 					
-					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").position,transform.rotation);
 					bullet.rigidbody2D.AddForce(dir*speedbullet);
 					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
@@ -152,7 +152,7 @@ public class tower : MonoBehaviour {
 			case 5:
 				if(current_time >2.5){
 					
-					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").transform.position,transform.rotation);
+					GameObject bullet = (GameObject)Instantiate(bulletPrefab,transform.Find("headgun").position,transform.rotation);
 					bullet.rigidbody2D.AddForce(dir*speedbullet);
 					bullet.GetComponent<projectile>().damage = arrayDame[level-1];
 					Audio.Instance.PlayShootGunSound();
